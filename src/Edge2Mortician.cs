@@ -1,0 +1,17 @@
+using System.Windows.Forms;
+using System.Management;
+using Util;
+using Util.Network;
+using Setup;
+using Util.Browser;
+using Util.Ui;
+
+namespace Alvolia
+{
+    public delegate void CleanAllCompletedDelegate();
+    public delegate void BeginEdgeOperationDelegate();
+    /// <summary>
+    /// Carries whether the Edge operation succeeded.
+    /// </summary>
+    public delegate void EndEdgeOperationDelegate(bool resultOfOperation);
+}
