@@ -1,10 +1,8 @@
 using System.Windows.Forms;
 using System.Management;
 using Util;
-using Util.Network;
 using Setup;
 using Util.Browser;
-using Util.Ui;
 
 namespace Alvolia
 {

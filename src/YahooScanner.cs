@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Util;
 using Setup;
-using Util.Network;
 using Util.Browser;
 
 namespace Alvolia
