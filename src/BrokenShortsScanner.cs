@@ -52,7 +52,7 @@ namespace Alvolia
         /// <summary>
         /// The LinkInfo's local base path and common path suffix; null when the shortcut has none.
         /// </summary>
-        public static string GetTarget(string shortcut)
+        private static string GetTarget(string shortcut)
         {
             using (var reader = new BinaryReader(File.OpenRead(shortcut)))
             {
